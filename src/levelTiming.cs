@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class levelTiming : MonoBehaviour {
+	public float[] _time;
+}
