@@ -39,16 +39,16 @@ public class triggerFinish : MonoBehaviour {
 				if (truckScr && truckScr.trailerConnect && truckScr.CurrentSpeed <= _checkSpeed) {
 					isColliding = true;
 					if (_levelScr) {
-						_levelScr.showEndLevelMenu();
 						_levelScr.setLevelStatistic();
+						_levelScr.showEndLevelMenu();
 					}
 				}
 			} else {
 				if (truckScr.CurrentSpeed <= _checkSpeed) {
 					isColliding = true;
 					if (_levelScr) {
-						_levelScr.showEndLevelMenu();
 						_levelScr.setLevelStatistic();
+						_levelScr.showEndLevelMenu();
 					}
 				}
 			}
