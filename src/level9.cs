@@ -65,19 +65,19 @@ public class level9 : MonoBehaviour {
 								_backverseColor[i] = true;
 							}
 							if (_changeColor) {
-								_trailerParkingMesh[i].GetComponent<Renderer>().material.color = Color.yellow;
+								_trailerParkingMesh[i].material.color = Color.yellow;
 							} else {
-								_trailerParkingMesh[i].GetComponent<Renderer>().material.color = Color.white;
+								_trailerParkingMesh[i].material.color = Color.white;
 							}
 					} else {
 						if (_backverseColor[i] == true) {
-							_trailerParkingMesh[i].GetComponent<Renderer>().material.color = Color.white;
+							_trailerParkingMesh[i].material.color = Color.white;
 							_backverseColor[i] = false;
 						}
 					}
 				} else {
 					if (_occupatedParking[i] == false) {
-						_trailerParkingMesh[i].GetComponent<Renderer>().material.color = Color.green;
+						_trailerParkingMesh[i].material.color = Color.green;
 						_occupatedParking[i] = true;
 					}
 				}

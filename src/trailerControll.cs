@@ -119,21 +119,21 @@ public class trailerControll : MonoBehaviour {
 		// Нажата кнопка, что будет делать?
 		if (feetIsAct == 0) {
 			if (feetIsDown == 1) {
-				Vector3 _footPos = feetMesh.transform.localPosition;
+				Vector3 _footPos = feetMesh.localPosition;
 				Vector3 _footPosLower = new Vector3(_footPos.x, feetOffset, _footPos.z);
 				float t = 	Time.deltaTime * 2;
-				feetMesh.transform.localPosition = Vector3.Lerp(_footPos, _footPosLower, t);
-				if (feetMesh.transform.localPosition.y >= feetOffset)
+				feetMesh.localPosition = Vector3.Lerp(_footPos, _footPosLower, t);
+				if (feetMesh.localPosition.y >= feetOffset)
 					feetIsDown = 0;
 			}
 		// Кнопка отпущена, что делаем?
 		} else {
 			if (feetIsDown == 1) {
-				Vector3 _footPos = feetMesh.transform.localPosition;
+				Vector3 _footPos = feetMesh.localPosition;
 				Vector3 _footPosLower = new Vector3(_footPos.x, 0, _footPos.z);
 				float t = 	Time.deltaTime * 2;
-				feetMesh.transform.localPosition = Vector3.Lerp(_footPos, _footPosLower, t);
-				if (feetMesh.transform.localPosition.y <= 0.05)
+				feetMesh.localPosition = Vector3.Lerp(_footPos, _footPosLower, t);
+				if (feetMesh.localPosition.y <= 0.05)
 					feetIsDown = 0;
 			}
 		}

@@ -18,7 +18,7 @@ public class triggerFinish : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		truckScr = GameObject.FindGameObjectWithTag("Player").GetComponent<truckControll>();
-        triggerMeshTrans = transform.Find("mesh").GetComponent<Transform>();
+        triggerMeshTrans = transform.Find("mesh");
 		_checkSpeed = 1.5f;
 		_levelScr = GameObject.Find("MapObj").GetComponent<updateLevel>();
 	}
@@ -33,8 +33,7 @@ public class triggerFinish : MonoBehaviour {
 	}
 	
 	void OnTriggerStay (Collider other) {
-		Collider col = other.GetComponent<Collider>();
-		if (col.tag == "PlayerCollider") {
+		if (other.tag == "PlayerCollider") {
 			if (checkTrailer) {
 				if (truckScr && truckScr.trailerConnect && truckScr.CurrentSpeed <= _checkSpeed) {
 					isColliding = true;

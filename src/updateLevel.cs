@@ -60,7 +60,7 @@ public class updateLevel : MonoBehaviour {
 		_textTime = GameObject.Find("Canvas/controlGUI/lifePanel/Time").GetComponent<Text>();
 		
 		_textComplete = GameObject.Find("Canvas/levelMenu/textComplete").GetComponent<Text>();
-		if (Application.systemLanguage.ToString() == "Russian") {
+		if (Application.systemLanguage == SystemLanguage.Russian) {
 			_textComplete.text = "Уровень пройден!";
 		} else {
 			_textComplete.text = "Level complete!";
@@ -247,8 +247,7 @@ public class updateLevel : MonoBehaviour {
 		GameObject[] _colliders = GameObject.FindGameObjectsWithTag("trailerParking");
 		for (int i = 0; i < _colliders.Length; i++) {
 			if (_colliders[i]) {
-				bool _temp = _colliders[i].GetComponent<trailerParking>().isNotEmpty;
-				if (_temp == false) {
+				if (_colliders[i].GetComponent<trailerParking>().isNotEmpty == false) {
 					return false;
 				}
 			}
