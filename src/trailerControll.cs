@@ -141,7 +141,7 @@ public class trailerControll : MonoBehaviour {
 	
 	// Анимация колес
 	private void updateWheels() {	// Обновление колес
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < wheelCollider.Length; i++) {
 			Quaternion quat;
 			Vector3 position;
 			wheelCollider[i].GetWorldPose(out position,out quat);
