@@ -42,7 +42,7 @@ public class trailerParking : MonoBehaviour {
       if (_truckControl) {
 		if (_truckControl.trailerConnect && _colliderTrObj == _truckControl._connectedTrailer && other.tag == "Trailer" && _time < Time.time) {
             if (_colliderTr) {
-                CheckInserectionWithTrailer();
+                CheckIntersectionWithTrailer();
             }
             _time = Time.time + 1;
 		}
@@ -63,7 +63,7 @@ public class trailerParking : MonoBehaviour {
 	  }
     }
 	
-	public void CheckInserectionWithTrailer() {
+	public void CheckIntersectionWithTrailer() {
         _colPoints[0] = new Vector3(_colliderTr.bounds.center.x + (_colliderTr.bounds.size.x / 2), _transform.position.y, _colliderTr.bounds.center.z + (_colliderTr.bounds.size.z / 2));
         _colPoints[1] = new Vector3(_colliderTr.bounds.center.x - (_colliderTr.bounds.size.x / 2), _transform.position.y, _colliderTr.bounds.center.z + (_colliderTr.bounds.size.z / 2));
         _colPoints[2] = new Vector3(_colliderTr.bounds.center.x - (_colliderTr.bounds.size.x / 2), _transform.position.y, _colliderTr.bounds.center.z - (_colliderTr.bounds.size.z / 2));
