@@ -14,8 +14,8 @@ public class level9 : MonoBehaviour {
 	private bool _changeColor = false;
 	private bool _openWall = false;
 	private bool _wallOpened = false;
-	private bool[] _occupatedParking = new bool[2];
-	private bool[] _backverseColor = new bool[2];
+	private bool[] _occupiedParking = new bool[2];
+	private bool[] _blinkingParking = new bool[2];
 	
 	private float updateTimer;
 	
@@ -41,8 +41,8 @@ public class level9 : MonoBehaviour {
 			_trailerParkingScr[i] = _temp[i].GetComponent<trailerParking>();
 			_trailerParkingMesh[i] = _temp[i].transform.FindChild("mesh").GetComponent<Renderer>();
 		}
-		_occupatedParking = new bool[2];
-		_backverseColor = new bool[2];
+		_occupiedParking = new bool[2];
+		_blinkingParking = new bool[2];
 		
 		// Таймер обновления
 		updateTimer = Time.time;
@@ -57,12 +57,12 @@ public class level9 : MonoBehaviour {
 			_changeColor = !_changeColor;
 			for (int i = 0; i < _trailerParkingScr.Length; i++) {
 				if (_trailerParkingScr[i].isNotEmpty == false) {
-					if (_occupatedParking[i] == true) {
-						_occupatedParking[i] = false;
+					if (_occupiedParking[i] == true) {
+						_occupiedParking[i] = false;
 					}
 					if (truckScr.trailerConnect) {
-							if (_backverseColor[i] == false) {
-								_backverseColor[i] = true;
+							if (_blinkingParking[i] == false) {
+								_blinkingParking[i] = true;
 							}
 							if (_changeColor) {
 								_trailerParkingMesh[i].material.color = Color.yellow;
@@ -70,15 +70,15 @@ public class level9 : MonoBehaviour {
 								_trailerParkingMesh[i].material.color = Color.white;
 							}
 					} else {
-						if (_backverseColor[i] == true) {
+						if (_blinkingParking[i] == true) {
 							_trailerParkingMesh[i].material.color = Color.white;
-							_backverseColor[i] = false;
+							_blinkingParking[i] = false;
 						}
 					}
 				} else {
-					if (_occupatedParking[i] == false) {
+					if (_occupiedParking[i] == false) {
 						_trailerParkingMesh[i].material.color = Color.green;
-						_occupatedParking[i] = true;
+						_occupiedParking[i] = true;
 					}
 				}
 			}
